@@ -34,6 +34,7 @@ public static class Program {
         PlayerPrefs.SetString("GPSeries", args[1]);
         PlayerPrefs.SetInt(args[0] + args[1] + "_Level", int.Parse(args[2]));
         int[] waves = args[3].Split(',').Select(int.Parse).ToArray();
+        int[] moves = args[4].Split(',').Select(int.Parse).ToArray();
 
         GameObject managerObject = new GameObject();
         managerObject.SetActive(false);
@@ -46,7 +47,7 @@ public static class Program {
                 CurrentLevel = root.gameObject,
                 PlayerStartingPoint = Point(l, 0, 0, null),
                 Enemies = waves.Select(count => Wave(root, count)).ToArray(),
-                PlayerCanMove = args[4].Split(',').Select(int.Parse).ToArray(),
+                PlayerCanMove = moves,
                 PlayerPosition = waves.Select((count, i) => Point(l, 0, 10 * (i + 1), null)).ToArray(),
                 heliWaypoints = Point(0, 0, 0, root).gameObject.AddComponent<WaypointCircuit>() } };
         }
