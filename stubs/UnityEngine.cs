@@ -169,11 +169,8 @@ namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
     {
-        public Vector3 destination;
-
         public void SetDestination(Vector3 target)
         {
-            destination = target;
             transform.position = target;
         }
     }
